@@ -88,7 +88,7 @@ namespace Wobble.Mobile
         {
             if (Buttons != null)
             {
-                foreach (var item in Buttons)
+                foreach (WobbleMenuButton item in Buttons)
                 {
                     if (item != null) item.Dispose();
                 }

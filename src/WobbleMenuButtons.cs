@@ -8,6 +8,19 @@ namespace Wobble.Mobile {
     /// Typed list of menu buttons. The list owns them: removing one disposes it.
     /// </summary>
     internal class WobbleMenuButtons : CollectionBase {
+        /// <summary>
+        /// The buttons' places in WobbleMenu.buttonNames. The menu toggle, last, is indexed by
+        /// number.
+        /// </summary>
+        public const int CloseApp = 0;
+        public const int LoadImage = 1;
+        public const int AddWobblie = 2;
+        public const int RemoveTarget = 3;
+        public const int ToggleWobbling = 4;
+        public const int OpenFavorites = 5;
+        public const int ConfigSettings = 6;
+        public const int ConfigDeveloperInfo = 7;
+
         public WobbleMenuButton this[int index] {
             get {
                 return ((WobbleMenuButton)(this.List[index]));
