@@ -1057,8 +1057,8 @@ namespace Wobble.Mobile
                 int mY = srcY < 0 ? -srcY : 0;
                 srcX = (srcX < 0 ? 0 : srcX);
                 srcY = (srcY < 0 ? 0 : srcY);
-                int wX = srcX + slices[i].GapiImage.Width > this.screenWidth ? srcX : 0;
-                int hY = srcY + slices[i].GapiImage.Height > this.screenHeight ? srcY : 0;
+                int wX = srcX + slices[i].GapiImage.Width > this.screenWidth ? srcX + slices[i].GapiImage.Width - this.screenWidth : 0;
+                int hY = srcY + slices[i].GapiImage.Height > this.screenHeight ? srcY + slices[i].GapiImage.Height - this.screenHeight : 0;
                 BltFastFX fx = new BltFastFX();
                 this.Display.BackBuffer.BltFast(srcX, srcY, slices[i].GapiImage, new GDRect(mX, mY, slices[i].GapiImage.Width - wX, slices[i].GapiImage.Height - hY), BltFastOptions.SourceColorKey, ref fx);
             }
