@@ -173,6 +173,7 @@ namespace Wobble.Mobile {
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.ClientSize = new System.Drawing.Size(240, 294);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "frmAlbum";
             this.Text = "Select picture";
             this.ResumeLayout(false);
