@@ -126,6 +126,9 @@ namespace Wobble.Mobile
                 // Setup the Credits graphics
                 this.bmpCredits = new Bitmap(this.Width, calcHeight);
                 Graphics cG = Graphics.FromImage(bmpCredits);                
+                // A new desktop bitmap is transparent, not black as on the phone, and each frame
+                // must cover the one before.
+                cG.Clear(Color.Black);
 
                 // draw Supported by
                 Font fnt;
