@@ -23,15 +23,12 @@ namespace Wobble.Mobile.Tests
         }
 
         /// <summary>
-        /// Runs Program.Main and hands the form it shows to act, once, inside its loop.
+        /// Runs Program.Main and hands the form it shows to act inside its loop, until act returns
+        /// true.
         /// </summary>
-        private static void RunProgram(Action<frmGapiWobble> act)
+        private static void RunProgram(Func<frmGapiWobble, bool> act)
         {
-            Reach.WhileOpen<frmGapiWobble>(delegate(frmGapiWobble form)
-            {
-                act(form);
-                return true;
-            }, delegate { Reach.Call(null, typeof(Program), "Main"); });
+            Reach.WhileOpen<frmGapiWobble>(act, delegate { Reach.Call(null, typeof(Program), "Main"); });
         }
 
         [Fact]
@@ -48,6 +45,8 @@ namespace Wobble.Mobile.Tests
                 GapiSurface bmpBG = (GapiSurface)typeof(frmGapiWobble).GetField("bmpBG", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
                 background = new GapiSurface(bmpBG);
                 menuButton = ((WobbleMenu)typeof(frmGapiWobble).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).MenuButton;
+                // The shell places the form a moment after it shows.
+                return bounds == Screen.PrimaryScreen.Bounds;
             });
 
             Assert.Equal(Screen.PrimaryScreen.Bounds, bounds);
@@ -270,6 +269,7 @@ namespace Wobble.Mobile.Tests
                 Reach.Call(form, typeof(frmGapiWobble), "OnMouseDown", Reach.Mouse(21, 299));
                 Reach.Call(form, typeof(frmGapiWobble), "OnMouseDown", Reach.Mouse(21, 21));
                 closedByExit = closed;
+                return true;
             });
 
             Assert.True(closedByExit);
