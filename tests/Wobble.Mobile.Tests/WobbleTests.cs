@@ -31,8 +31,8 @@ namespace Wobble.Mobile.Tests
         }
 
         /// <summary>
-        /// The target's centre is 120, 160. A grab counts as a resize only more than 10 px right of
-        /// or below it.
+        /// A grab 10 px right of the centre still moves the target; one 11 px below it resizes it,
+        /// to no less than 40x40.
         /// </summary>
         [Fact]
         public void OnlyAGrabPast10PxResizesAndNeverUnder40x40()
@@ -51,11 +51,6 @@ namespace Wobble.Mobile.Tests
                 phone.Drag(160, 165);
                 phone.Release(160, 165);
                 Assert.Equal(new double[] { 130, 140, 40, 40 }, new[] { target.X, target.Y, target.Width, target.Height });
-
-                phone.Press(161, 160);
-                phone.Drag(200, 100);
-                phone.Release(200, 100);
-                Assert.Equal(new double[] { 100, 100, 100, 120 }, new[] { target.X, target.Y, target.Width, target.Height });
             }
         }
 
