@@ -41,10 +41,9 @@ namespace Wobble.Mobile.Tests
             RunProgram(delegate(frmGapiWobble form)
             {
                 bounds = form.Bounds;
-                resolution = (WobbleResolutions)typeof(frmGapiWobble).GetField("resolution", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
-                GapiSurface bmpBG = (GapiSurface)typeof(frmGapiWobble).GetField("bmpBG", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
-                background = new GapiSurface(bmpBG);
-                menuButton = ((WobbleMenu)typeof(frmGapiWobble).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).MenuButton;
+                resolution = Reach.Field<WobbleResolutions>(form, typeof(frmGapiWobble), "resolution");
+                background = new GapiSurface(Reach.Field<GapiSurface>(form, typeof(frmGapiWobble), "bmpBG"));
+                menuButton = Reach.Field<WobbleMenu>(form, typeof(frmGapiWobble), "menu").MenuButton;
                 // The shell places the form a moment after it shows.
                 return bounds == Screen.PrimaryScreen.Bounds;
             });
@@ -243,7 +242,7 @@ namespace Wobble.Mobile.Tests
                 Reach.WhileOpen<frmInfo>(delegate(frmInfo info)
                 {
                     version = info.Controls.OfType<Label>().First(l => l.Name == "lblVersion").Text;
-                    scrolled = (int)typeof(frmInfo).GetField("scrollY", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(info);
+                    scrolled = Reach.Field<int>(info, typeof(frmInfo), "scrollY");
                     if (scrolled < 3)
                     {
                         return false;

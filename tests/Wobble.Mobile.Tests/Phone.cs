@@ -105,7 +105,7 @@ namespace Wobble.Mobile.Tests
 
         public T Get<T>(string name)
         {
-            return (T)typeof(frmGapiWobble).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            return Reach.Field<T>(this, typeof(frmGapiWobble), name);
         }
 
         public void Set(string name, object value)
@@ -177,7 +177,7 @@ namespace Wobble.Mobile.Tests
 
         public T Get<T>(string name)
         {
-            return (T)typeof(frmAlbum).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
+            return Reach.Field<T>(this, typeof(frmAlbum), name);
         }
 
         public string File(int index)
@@ -196,6 +196,11 @@ namespace Wobble.Mobile.Tests
         public static object Call(object target, Type type, string name, params object[] args)
         {
             return type.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Invoke(target, args);
+        }
+
+        public static T Field<T>(object target, Type type, string name)
+        {
+            return (T)type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         public static Color Pixel(GapiSurface surface, int x, int y)
