@@ -193,9 +193,7 @@ namespace Wobble.Mobile.Tests
             string sensorFile;
             using (Phone phone = Phone.WithSensor("0 0", out sensorFile))
             {
-                phone.AddTargetOn(Color.Red);
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
-                Wobblie wobblie = phone.Wobblies[0];
+                Wobblie wobblie = phone.WobbleOn(Color.Red);
                 LED vibrator = phone.Get<LED>("vibrator");
 
                 phone.Press(120, 160);
@@ -217,9 +215,7 @@ namespace Wobble.Mobile.Tests
             string sensorFile;
             using (Phone phone = Phone.WithSensor("0 0", out sensorFile))
             {
-                phone.AddTargetOn(Color.Red);
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
-                Wobblie wobblie = phone.Wobblies[0];
+                Wobblie wobblie = phone.WobbleOn(Color.Red);
 
                 File.WriteAllText(sensorFile, "7 0");
                 phone.Tick();

@@ -103,6 +103,16 @@ namespace Wobble.Mobile.Tests
             this.Tick();
         }
 
+        /// <summary>
+        /// Loads one picture, adds a target at the centre and starts wobbling; returns its wobblie.
+        /// </summary>
+        public Wobblie WobbleOn(Color color)
+        {
+            this.AddTargetOn(color);
+            this.Menu(WobbleMenuButtons.ToggleWobbling);
+            return this.Wobblies[0];
+        }
+
         public T Get<T>(string name)
         {
             return Reach.Field<T>(this, typeof(frmGapiWobble), name);

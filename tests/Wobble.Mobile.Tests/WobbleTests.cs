@@ -112,9 +112,7 @@ namespace Wobble.Mobile.Tests
         {
             using (Phone phone = new Phone())
             {
-                phone.AddTargetOn(Color.Red);
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
-                Wobblie wobblie = phone.Wobblies[0];
+                Wobblie wobblie = phone.WobbleOn(Color.Red);
                 double outerRest = wobblie.Slices[14].X;
 
                 phone.Press(120, 160);
