@@ -53,6 +53,11 @@ namespace Wobble.Mobile
         /// </summary>
         private int scrollY = 0;
         private System.Drawing.Bitmap bmpCredits;
+        /// <summary>
+        /// Set by a press on the form. The release of the tap that opened the screen, whose press
+        /// was on the main form, raises Click too, and must not close it.
+        /// </summary>
+        private bool pressed = false;
 
         private System.ComponentModel.IContainer components;
 
@@ -66,9 +71,12 @@ namespace Wobble.Mobile
 
         private void frmInfo_Click(object sender, System.EventArgs e)
         {
-            // The timer is stopped first so no later tick refreshes the form while it closes.
-            this.timer1.Enabled = false;
-            this.Close();
+            if (this.pressed)
+            {
+                // The timer is stopped first so no later tick refreshes the form while it closes.
+                this.timer1.Enabled = false;
+                this.Close();
+            }
         }
 
         private void frmInfo_Load(object sender, System.EventArgs e)
@@ -276,6 +284,12 @@ namespace Wobble.Mobile
         protected override void OnPaintBackground(PaintEventArgs e)
         { /* do nothing.. */ }
 
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            this.pressed = true;
+        }
+
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus (e);
@@ -334,7 +348,7 @@ namespace Wobble.Mobile
             // 
             // label1
             // 
-            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.label1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.label1.BackColor = System.Drawing.Color.FromArgb( ( (System.Byte)( 64 ) ), ( (System.Byte)( 64 ) ), ( (System.Byte)( 64 ) ) );
             this.label1.Font = new System.Drawing.Font( "Tahoma", 12F, System.Drawing.FontStyle.Regular );
             this.label1.ForeColor = System.Drawing.Color.White;
@@ -346,7 +360,7 @@ namespace Wobble.Mobile
             // 
             // panel1
             // 
-            this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.panel1.BackColor = System.Drawing.Color.FromArgb( ( (System.Byte)( 64 ) ), ( (System.Byte)( 64 ) ), ( (System.Byte)( 64 ) ) );
             this.panel1.Location = new System.Drawing.Point( 0, 0 );
             this.panel1.Name = "panel1";
@@ -354,7 +368,7 @@ namespace Wobble.Mobile
             // 
             // pLogo
             // 
-            this.pLogo.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.pLogo.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.pLogo.Image = ( (System.Drawing.Image)( resources.GetObject( "pLogo.Image" ) ) );
             this.pLogo.Location = new System.Drawing.Point( 68, 33 );
             this.pLogo.Name = "pLogo";
@@ -366,7 +380,7 @@ namespace Wobble.Mobile
             this.lblVersion.ForeColor = System.Drawing.Color.White;
             this.lblVersion.Location = new System.Drawing.Point( 0, 94 );
             this.lblVersion.Name = "lblVersion";
-            this.lblVersion.Size = new System.Drawing.Size( 240, 27 );
+            this.lblVersion.Size = new System.Drawing.Size( 240, 28 );
             this.lblVersion.Text = "by SolleNo\r\nv0.0.0.0";
             this.lblVersion.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 

@@ -233,22 +233,39 @@ namespace Wobble.Mobile.Tests
         {
             string version = null;
             int scrolled = 0;
+            bool laidOut = false;
+            bool tapped = false;
+            bool openAfterTap = false;
             using (Phone phone = new Phone())
             {
                 Reach.WhileOpen<frmInfo>(delegate(frmInfo info)
                 {
-                    version = info.Controls.OfType<Label>().First(l => l.Name == "lblVersion").Text;
+                    if (tapped)
+                    {
+                        openAfterTap = true;
+                        return true;
+                    }
+                    // The release of the tap that opened it, whose press was on the main form.
+                    Reach.Call(info, typeof(Control), "OnClick", EventArgs.Empty);
+                    Label label = (Label)info.Controls["lblVersion"];
+                    version = label.Text;
+                    laidOut = new[] { "label1", "pLogo", "lblVersion" }.All(name => info.ClientRectangle.Contains(info.Controls[name].Bounds))
+                        && TextRenderer.MeasureText(label.Text, label.Font).Height <= label.Height;
                     scrolled = Reach.Field<int>(info, typeof(frmInfo), "scrollY");
                     if (scrolled < 3)
                     {
                         return false;
                     }
+                    Reach.Call(info, typeof(Control), "OnMouseDown", Reach.Mouse(120, 250));
                     Reach.Call(info, typeof(Control), "OnClick", EventArgs.Empty);
-                    return true;
+                    tapped = true;
+                    return false;
                 }, delegate { phone.Menu(WobbleMenuButtons.ConfigDeveloperInfo); });
 
                 Assert.Equal("by SolleNo\nv" + typeof(frmInfo).Assembly.GetName().Version, version);
+                Assert.True(laidOut);
                 Assert.True(scrolled >= 3);
+                Assert.False(openAfterTap);
                 Assert.True(phone.Get<Timer>("timer1").Enabled);
             }
         }
