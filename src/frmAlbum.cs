@@ -61,6 +61,8 @@ namespace Wobble.Mobile {
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            // The album takes the screen's working area, as the phone's shell shows a dialog.
+            this.Bounds = Screen.PrimaryScreen.WorkingArea;
 
             this.Display = new GapiDisplay();
             this.Display.OpenDisplay(OpenDisplayOptions.GX_FULLSCREEN, this.Handle, this.Width, this.Height);

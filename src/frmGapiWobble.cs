@@ -102,6 +102,9 @@ namespace Wobble.Mobile
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            // The phone's shell gives a maximized form the whole screen before its load; Mono on
+            // X does so only after it.
+            this.Bounds = Screen.PrimaryScreen.Bounds;
 
             screenWidth = this.Width;
             screenHeight = this.Height;

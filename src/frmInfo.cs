@@ -81,6 +81,9 @@ namespace Wobble.Mobile
 
         private void frmInfo_Load(object sender, System.EventArgs e)
         {
+            // The screen's size, as the phone's shell gives a maximized form before its load.
+            this.Bounds = Screen.PrimaryScreen.Bounds;
+
             // Layout scales with form width. At width 240 the logo is 96 wide and 60 high at left
             // 72, and the version label sits 3 px below it.
             this.pLogo.Width = (int)(this.Width * 0.4);

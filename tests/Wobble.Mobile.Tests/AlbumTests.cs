@@ -21,7 +21,7 @@ namespace Wobble.Mobile.Tests
             {
                 GapiSurface grid = album.Get<GapiSurface>("bmpAlbum");
                 Assert.Equal(4, album.Get<System.Collections.Generic.List<FileInfo>>("files").Count);
-                Assert.Equal(new[] { 240, 294 }, new[] { grid.Width, grid.Height });
+                Assert.Equal(new[] { 240, 320 }, new[] { grid.Width, grid.Height });
                 foreach (Point cell in new[] { new Point(8, 8), new Point(84, 8), new Point(161, 8), new Point(8, 84) })
                 {
                     Assert.Equal(Loading.ToArgb(), Reach.Pixel(grid, cell.X, cell.Y).ToArgb());
@@ -55,7 +55,7 @@ namespace Wobble.Mobile.Tests
         }
 
         /// <summary>
-        /// 13 pictures make 5 rows, an album 394 px high in a 294 px view: it scrolls 0..100.
+        /// 13 pictures make 5 rows, an album 394 px high in a 320 px view: it scrolls 0..74.
         /// </summary>
         [Fact]
         public void ADragScrollsWithinTheAlbumAndATapThenPicksAtTheScrolledOffset()
@@ -70,14 +70,14 @@ namespace Wobble.Mobile.Tests
             {
                 album.Press(120, 250);
                 album.Drag(120, 50);
-                Assert.Equal(100, album.Get<int>("topTmp"));
+                Assert.Equal(74, album.Get<int>("topTmp"));
                 album.Tick();
-                // The thumb: 292 / 394 of the 292 px track, 216 px from y 75.
+                // The thumb: 318 / 394 of the 318 px track, 256 px from y 60.
                 GapiSurface screen = album.Get<GapiDisplay>("Display").BackBuffer;
-                Assert.Equal(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 75).ToArgb());
-                Assert.Equal(Color.Gray.ToArgb(), Reach.Pixel(screen, 238, 290).ToArgb());
-                Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 74).ToArgb());
-                Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 291).ToArgb());
+                Assert.Equal(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 60).ToArgb());
+                Assert.Equal(Color.Gray.ToArgb(), Reach.Pixel(screen, 238, 315).ToArgb());
+                Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 59).ToArgb());
+                Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 316).ToArgb());
                 album.Release(120, 50);
 
                 album.Press(120, 50);
