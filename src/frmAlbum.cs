@@ -103,7 +103,10 @@ namespace Wobble.Mobile {
         {
             base.OnMouseMove(e);
 
-            this.MoveAlbum(e.X, e.Y);
+            // A pen moves only while it is down, but a mouse also moves with no button pressed.
+            if (this.dragging) {
+                this.MoveAlbum(e.X, e.Y);
+            }
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
@@ -118,11 +121,16 @@ namespace Wobble.Mobile {
         {
             base.OnClick(e);
 
+            // Only a tap picks: a press on the album that did not scroll it. Click comes before
+            // MouseUp, so dragging still tells whether the press was on the album; the release of
+            // the tap that opened the album, whose press was on the main form, is no tap.
             // SelectedImage can be null, with OK still returned, when there are no files or the
             // tap falls past the last thumbnail.
-            this.SelectedImage = this.GetImage(this.mX, this.mY);
-            this.DialogResult = DialogResult.OK;
-            this.Close();
+            if (this.dragging && this.topTmp == this.top) {
+                this.SelectedImage = this.GetImage(this.mX, this.mY);
+                this.DialogResult = DialogResult.OK;
+                this.Close();
+            }
         }
 
         protected override void OnGotFocus(EventArgs e)

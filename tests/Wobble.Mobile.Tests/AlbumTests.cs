@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Windows.Forms;
 using GapiDrawNet;
 using Xunit;
 
@@ -45,20 +46,28 @@ namespace Wobble.Mobile.Tests
         }
 
         [Fact]
-        public void ATapPicksTheCellUnderItAndNothingPastTheLastPicture()
+        public void ATapPicksTheCellUnderItAndNothingPastTheLastPictureOrWithoutAPress()
         {
             Pictures.Write(100, 100, Color.Blue, Color.Blue, Color.Blue, Color.Blue);
             Album album;
             Assert.Equal(TapOnce(100, 40, out album), album.File(1));
             Assert.Equal(TapOnce(40, 120, out album), album.File(3));
             Assert.Null(TapOnce(120, 120, out album));
+
+            // The release of the tap that opened the album: its press was on the main form.
+            using (album = new Album())
+            {
+                album.Release(40, 40);
+                Assert.Null(album.SelectedImage);
+                Assert.Equal(DialogResult.None, album.DialogResult);
+            }
         }
 
         /// <summary>
         /// 13 pictures make 5 rows, an album 394 px high in a 320 px view: it scrolls 0..74.
         /// </summary>
         [Fact]
-        public void ADragScrollsWithinTheAlbumAndATapThenPicksAtTheScrolledOffset()
+        public void ADragOnlyScrollsWithinTheAlbumAndATapThenPicksAtTheScrolledOffset()
         {
             Color[] colors = new Color[13];
             for (int i = 0; i < colors.Length; i++)
@@ -79,12 +88,17 @@ namespace Wobble.Mobile.Tests
                 Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 59).ToArgb());
                 Assert.NotEqual(Color.Gray.ToArgb(), Reach.Pixel(screen, 233, 316).ToArgb());
                 album.Release(120, 50);
+                Assert.Null(album.SelectedImage);
+                Assert.Equal(DialogResult.None, album.DialogResult);
+                // A mouse that moves with no button down scrolls nothing.
+                album.Drag(120, 300);
+                Assert.Equal(74, album.Get<int>("topTmp"));
 
                 album.Press(120, 50);
                 album.Drag(120, 300);
                 Assert.Equal(0, album.Get<int>("topTmp"));
-                album.Drag(120, 40);
-                album.Release(120, 40);
+                album.Drag(120, 60);
+                album.Release(120, 60);
 
                 album.Tap(40, 40);
                 Assert.Equal(album.File(3), album.SelectedImage);

@@ -170,18 +170,19 @@ namespace Wobble.Mobile.Tests
             this.OnMouseMove(Reach.Mouse(x, y));
         }
 
+        /// <summary>
+        /// A release raises Click before MouseUp, and Mono raises it on every release, also on one
+        /// whose press was on another form.
+        /// </summary>
         public void Release(int x, int y)
         {
+            this.OnClick(EventArgs.Empty);
             this.OnMouseUp(Reach.Mouse(x, y));
         }
 
-        /// <summary>
-        /// A press, the click that it raises, and the release.
-        /// </summary>
         public void Tap(int x, int y)
         {
             this.Press(x, y);
-            this.OnClick(EventArgs.Empty);
             this.Release(x, y);
         }
 
