@@ -213,11 +213,11 @@ namespace Wobble.Mobile {
                 if (fi.Length > 0) {
                     this.files = new List<FileInfo>();
                     for (int i = 0; i < fi.Length; i++) {
-                        // The extension must match exactly, including case, to be listed.
-                        if ((fi[i].Extension == ".jpg") ||
-                            (fi[i].Extension == ".jpeg") ||
-                            (fi[i].Extension == ".png") ||
-                            (fi[i].Extension == ".bmp")) {
+                        // The extension is matched in any case: .JPG is listed as well as .jpg.
+                        if ((fi[i].Extension.ToLowerInvariant() == ".jpg") ||
+                            (fi[i].Extension.ToLowerInvariant() == ".jpeg") ||
+                            (fi[i].Extension.ToLowerInvariant() == ".png") ||
+                            (fi[i].Extension.ToLowerInvariant() == ".bmp")) {
                             this.files.Add(fi[i]);
                         }
                     }
@@ -322,11 +322,16 @@ namespace Wobble.Mobile {
         private void DrawImageInAlbum() {
             if (this.fileIndex < this.files.Count) {
                 FileInfo fi = this.files[this.fileIndex];
-                using (GapiSurface bmpImage = new GapiSurface(fi.FullName, GapiDrawNet.CreateSurfaceOptions.GX_FRAMEBUFFER)) {
-                    this.AddImage(bmpImage, this.fileIndex);
-                    // Redraws the visible window at the committed offset so the new thumbnail
-                    // shows.
-                    this.Display.BackBuffer.BltFast(0, 0, this.bmpAlbum, new GDRect(0, this.top, this.Width, this.top + this.Height));
+                try {
+                    using (GapiSurface bmpImage = new GapiSurface(fi.FullName, GapiDrawNet.CreateSurfaceOptions.GX_FRAMEBUFFER)) {
+                        this.AddImage(bmpImage, this.fileIndex);
+                        // Redraws the visible window at the committed offset so the new thumbnail
+                        // shows.
+                        this.Display.BackBuffer.BltFast(0, 0, this.bmpAlbum, new GDRect(0, this.top, this.Width, this.top + this.Height));
+                    }
+                }
+                catch (Exception) {
+                    // A picture that can't be loaded keeps its placeholder.
                 }
                 this.fileIndex++;
             }

@@ -38,6 +38,28 @@ namespace Wobble.Mobile.Tests
             }
         }
 
+        [Fact]
+        public void UpperCaseExtensionsAreListedAndAPictureThatCantBeLoadedKeepsItsPlaceholder()
+        {
+            string[] pictures = Pictures.Write(100, 100, Color.Blue, Color.Blue);
+            File.Move(pictures[1], Path.Combine(Pictures.Folder, "UPPER.PNG"));
+            File.WriteAllText(Path.Combine(Pictures.Folder, "broken.jpg"), "not a picture");
+            using (Album album = new Album())
+            {
+                GapiSurface grid = album.Get<GapiSurface>("bmpAlbum");
+                Assert.Equal(3, album.Get<System.Collections.Generic.List<FileInfo>>("files").Count);
+                album.Tick();
+                album.Tick();
+                album.Tick();
+                int[] columns = { 8, 84, 161 };
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    Color shown = album.File(i).EndsWith("broken.jpg") ? Loading : Color.Blue;
+                    Assert.Equal(shown.ToArgb(), Reach.Pixel(grid, columns[i], 8).ToArgb());
+                }
+            }
+        }
+
         private static string TapOnce(int x, int y, out Album album)
         {
             album = new Album();
