@@ -309,7 +309,7 @@ namespace Wobble.Mobile
                     double dX = newV.X - oldV.X;
                     double dY = newV.Y - oldV.Y;
                     oldV = newV;
-                    if (dX > maxHStretch || dY > maxVStretch)
+                    if (Math.Abs(dX) > maxHStretch || Math.Abs(dY) > maxVStretch)
                     {
                         // A large enough tilt change acts like a touch at the first target's
                         // centre shifted by the change.

@@ -224,6 +224,11 @@ namespace Wobble.Mobile.Tests
                 File.WriteAllText(sensorFile, "14.5 0");
                 phone.Tick();
                 Assert.True(wobblie.Slices[0].X > wobblie.X0 + 4);
+
+                // A change the other way pulls the other way.
+                File.WriteAllText(sensorFile, "0 0");
+                phone.Tick();
+                Assert.True(wobblie.Slices[0].X < wobblie.X0 - 4);
             }
             File.Delete(sensorFile);
         }
