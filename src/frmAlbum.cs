@@ -45,6 +45,11 @@ namespace Wobble.Mobile {
         private int mX, mY;
         private int imgSize;
         private bool dragging;
+        /// <summary>
+        /// Set once the pen leaves the pen-down point, so a drag is told from a tap also where the
+        /// album is too short to scroll.
+        /// </summary>
+        private bool moved;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="frmAlbum"/> class.
@@ -95,6 +100,7 @@ namespace Wobble.Mobile {
             base.OnMouseDown(e);
 
             this.dragging = true;
+            this.moved = false;
             this.mX = e.X;
             this.mY = e.Y;
         }
@@ -106,6 +112,7 @@ namespace Wobble.Mobile {
             // A pen moves only while it is down, but a mouse also moves with no button pressed.
             if (this.dragging) {
                 this.MoveAlbum(e.X, e.Y);
+                this.moved = this.moved || e.X != this.mX || e.Y != this.mY;
             }
         }
 
@@ -121,12 +128,12 @@ namespace Wobble.Mobile {
         {
             base.OnClick(e);
 
-            // Only a tap picks: a press on the album that did not scroll it. Click comes before
+            // Only a tap picks: a press on the album that did not move. Click comes before
             // MouseUp, so dragging still tells whether the press was on the album; the release of
             // the tap that opened the album, whose press was on the main form, is no tap.
             // SelectedImage can be null, with OK still returned, when there are no files or the
             // tap falls past the last thumbnail.
-            if (this.dragging && this.topTmp == this.top) {
+            if (this.dragging && !this.moved) {
                 this.SelectedImage = this.GetImage(this.mX, this.mY);
                 this.DialogResult = DialogResult.OK;
                 this.Close();

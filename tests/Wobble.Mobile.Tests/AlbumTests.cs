@@ -68,7 +68,7 @@ namespace Wobble.Mobile.Tests
         }
 
         [Fact]
-        public void ATapPicksTheCellUnderItAndNothingPastTheLastPictureOrWithoutAPress()
+        public void ATapPicksTheCellUnderItAndNothingPastTheLastPictureWithoutAPressOrOnADrag()
         {
             Pictures.Write(100, 100, Color.Blue, Color.Blue, Color.Blue, Color.Blue);
             Album album;
@@ -76,10 +76,14 @@ namespace Wobble.Mobile.Tests
             Assert.Equal(TapOnce(40, 120, out album), album.File(3));
             Assert.Null(TapOnce(120, 120, out album));
 
-            // The release of the tap that opened the album: its press was on the main form.
+            // The release of the tap that opened the album, whose press was on the main form, and
+            // a drag on an album too short to scroll.
             using (album = new Album())
             {
                 album.Release(40, 40);
+                album.Press(40, 40);
+                album.Drag(40, 120);
+                album.Release(40, 120);
                 Assert.Null(album.SelectedImage);
                 Assert.Equal(DialogResult.None, album.DialogResult);
             }
