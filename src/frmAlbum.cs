@@ -178,7 +178,8 @@ namespace Wobble.Mobile {
         #region Private methods
 
         private void InitializeComponent() {
-            this.timer1 = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // timer1

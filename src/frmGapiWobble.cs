@@ -689,6 +689,7 @@ namespace Wobble.Mobile
             infoView.Left = (screenWidth - infoView.Width) / 2;
             infoView.Top = (screenHeight - infoView.Height) / 2;
             infoView.ShowDialog();
+            infoView.Dispose();
             timer1.Enabled = true;
         }
 
@@ -1161,7 +1162,8 @@ namespace Wobble.Mobile
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(frmGapiWobble));
             this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
-            this.timer1 = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // openFileDialog1

@@ -242,6 +242,7 @@ namespace Wobble.Mobile
                     cG.DrawString(credits[i], fnt, txtBrush,
                         Left, (top + (spacing * i)));
                 }                                
+                cG.Dispose();
 
                 // Later paints reuse this bitmap, even if the form size changes.
                 initForm = false;
@@ -346,7 +347,8 @@ namespace Wobble.Mobile
             this.panel1 = new System.Windows.Forms.Panel();
             this.pLogo = new System.Windows.Forms.PictureBox();
             this.lblVersion = new System.Windows.Forms.Label();
-            this.timer1 = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // label1
