@@ -39,7 +39,7 @@ namespace Wobble.Mobile
 
         public static string GetResolutionImagesFolderPath(WobbleResolutions res)
         {
-            if (string.IsNullOrEmpty(imagesResFolderPath))
+            if (string.IsNullOrEmpty(imagesResFolderPath) || Path.GetFileName(imagesResFolderPath) != res.ToString())
             {
                 imagesResFolderPath = Path.Combine(GetRootImagesFolderPath(), res.ToString());
             }

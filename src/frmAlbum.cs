@@ -132,7 +132,7 @@ namespace Wobble.Mobile {
             // MouseUp, so dragging still tells whether the press was on the album; the release of
             // the tap that opened the album, whose press was on the main form, is no tap.
             // SelectedImage can be null, with OK still returned, when there are no files or the
-            // tap falls past the last thumbnail.
+            // tap falls past the last thumbnail or right of the third column.
             if (this.dragging && !this.moved) {
                 this.SelectedImage = this.GetImage(this.mX, this.mY);
                 this.DialogResult = DialogResult.OK;
@@ -319,7 +319,7 @@ namespace Wobble.Mobile {
 
             int selIndex = (rowNum * 3) + colNum;
 
-            if (selIndex < files.Count) {
+            if (colNum < 3 && selIndex < files.Count) {
                 return this.files[selIndex].FullName;
             }
             else {

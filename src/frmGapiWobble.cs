@@ -498,7 +498,7 @@ namespace Wobble.Mobile
             }
             GDRect src = new GDRect(0, 0, this.menu.MenuButton.Width, this.menu.MenuButton.Height);
             GDRect tgt = new GDRect(this.menu.MenuButton.X, this.menu.MenuButton.Y, this.menu.MenuButton.X + this.menu.MenuButton.Width, this.menu.MenuButton.Y + this.menu.MenuButton.Height);
-            GDRect msk = new GDRect(0, 0, this.menu.MenuButton.Width, this.menu.MenuButton.Width);
+            GDRect msk = new GDRect(0, 0, this.menu.MenuButton.Width, this.menu.MenuButton.Height);
             AlphaBltFX fx = new AlphaBltFX();
             fx.Opacity = (UInt32)(this.wobblingStarted ? 0x60 : 0xff);
             this.menu.MenuButton.Pressed = false;
@@ -535,7 +535,7 @@ namespace Wobble.Mobile
                     {
                         MenuActionCloseApp();
                     }
-                    if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Bottom))
+                    else if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Bottom))
                     {
                         MenuActionLoadImage();
                     }
