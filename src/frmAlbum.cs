@@ -222,10 +222,11 @@ namespace Wobble.Mobile {
                     this.files = new List<FileInfo>();
                     for (int i = 0; i < fi.Length; i++) {
                         // The extension is matched in any case: .JPG is listed as well as .jpg.
-                        if ((fi[i].Extension.ToLowerInvariant() == ".jpg") ||
-                            (fi[i].Extension.ToLowerInvariant() == ".jpeg") ||
-                            (fi[i].Extension.ToLowerInvariant() == ".png") ||
-                            (fi[i].Extension.ToLowerInvariant() == ".bmp")) {
+                        string extension = fi[i].Extension.ToLowerInvariant();
+                        if ((extension == ".jpg") ||
+                            (extension == ".jpeg") ||
+                            (extension == ".png") ||
+                            (extension == ".bmp")) {
                             this.files.Add(fi[i]);
                         }
                     }
