@@ -105,25 +105,28 @@ namespace Wobble.Mobile
             if (initForm)
             {
                 // Draw Background
-                g.FillRectangle(new SolidBrush(Color.Black), new Rectangle(0, 0, this.Width, this.Height));
+                SolidBrush bgBrush = new SolidBrush(Color.Black);
+                g.FillRectangle(bgBrush, new Rectangle(0, 0, this.Width, this.Height));
+                bgBrush.Dispose();
                                              
                 // Calculate height of Credits Bitmap
                 SizeF cSize = new SizeF(this.Width, 0);
                 int calcHeight = 0;
 
-                cSize = g.MeasureString("Supported by:",
-                    new Font(System.Drawing.FontFamily.GenericSansSerif, 10, FontStyle.Bold));
+                Font measureFnt = new Font(System.Drawing.FontFamily.GenericSansSerif, 10, FontStyle.Bold);
+                cSize = g.MeasureString("Supported by:", measureFnt);
 
-                SizeF sc = g.MeasureString("Supported by:", new Font(
-                    System.Drawing.FontFamily.GenericSansSerif, 10, FontStyle.Bold));
+                SizeF sc = g.MeasureString("Supported by:", measureFnt);
+                measureFnt.Dispose();
 
                 // The bitmap height must add the same offsets the drawing below uses, in the same
                 // order: 10 top, header, gap, lines, section gap, header, gap, lines. Otherwise
                 // the last lines fall outside the bitmap. At width 240 the gaps truncate to 1, 0
                 // and 6 px.
                 int headerHeight = (int)sc.Height;
-                int lineHeight = (int)g.MeasureString(supporters[0], new Font(
-                    System.Drawing.FontFamily.GenericSansSerif, 9, FontStyle.Regular)).Height;
+                measureFnt = new Font(System.Drawing.FontFamily.GenericSansSerif, 9, FontStyle.Regular);
+                int lineHeight = (int)g.MeasureString(supporters[0], measureFnt).Height;
+                measureFnt.Dispose();
 
                 // Top Spacing..
                 calcHeight = 10 + 
@@ -165,6 +168,8 @@ namespace Wobble.Mobile
                 cG.DrawString("Supported by:", fnt, txtBrush, Left, top);
                 
                 // < draw Supporters
+                fnt.Dispose();
+                txtBrush.Dispose();
 
                 // line styling
                 fnt = new System.Drawing.Font(
@@ -196,6 +201,8 @@ namespace Wobble.Mobile
                 // draw Credits
 
                 // header styling
+                fnt.Dispose();
+                txtBrush.Dispose();
                 fnt = new System.Drawing.Font(
                     System.Drawing.FontFamily.GenericSansSerif,
                     11,
@@ -216,6 +223,8 @@ namespace Wobble.Mobile
                 cG.DrawString("Credits:", fnt, txtBrush, Left, top);
 
                 // < draw Credits
+                fnt.Dispose();
+                txtBrush.Dispose();
 
                 // line styling
                 fnt = new System.Drawing.Font(
@@ -242,6 +251,8 @@ namespace Wobble.Mobile
                     cG.DrawString(credits[i], fnt, txtBrush,
                         Left, (top + (spacing * i)));
                 }                                
+                fnt.Dispose();
+                txtBrush.Dispose();
                 cG.Dispose();
 
                 // Later paints reuse this bitmap, even if the form size changes.
