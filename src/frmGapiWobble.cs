@@ -424,26 +424,26 @@ namespace Wobble.Mobile
                  {
                 double bgW = bgSrc.Width;
                 double bgH = bgSrc.Height;
-                double hScale = (double)bgH / (double)screenHeight;
+                double hScale = bgH / screenHeight;
                 if (hScale > 1.0)
                 {
                     bgH = screenHeight;
-                    bgW = (double)bgW / (double)hScale;
+                    bgW = bgW / hScale;
                 }
-                double wScale = (double)bgW / (double)screenWidth;
+                double wScale = bgW / screenWidth;
                 if (wScale > 1.0)
                 {
                     bgW = screenWidth;
-                    bgH = (double)bgH / (double)wScale;
+                    bgH = bgH / wScale;
                 }
                 // The offsets are clamped at 0, so an image that still overflows is drawn from the
                 // top-left corner.
-                int zx = (int)Math.Round((double)(screenWidth - bgW) / 2);
+                int zx = (int)Math.Round((screenWidth - bgW) / 2);
                 if (zx < 0)
                 {
                     zx = 0;
                 }
-                int zy = (int)Math.Round((double)(screenHeight - bgH) / 2);
+                int zy = (int)Math.Round((screenHeight - bgH) / 2);
                 if (zy < 0)
                 {
                     zy = 0;
@@ -805,7 +805,7 @@ namespace Wobble.Mobile
                         // Stiffness grows with the number of targets and with the resized target's
                         // size in hundreds of pixels. Example: 2 targets and a width of 240 give
                         // 0.1 * (1 + 2 + 2) = 0.5.
-                        this.tempo = 0.1 * ((int)1 + this.wobblies.Count + Math.Max(hs, vs));
+                        this.tempo = 0.1 * (1 + this.wobblies.Count + Math.Max(hs, vs));
                         text[1] = String.Format("tempo={0:0.00000}", this.tempo);
                     }
                 }
