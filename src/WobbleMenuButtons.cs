@@ -9,8 +9,8 @@ namespace Wobble.Mobile {
     /// </summary>
     internal class WobbleMenuButtons : CollectionBase {
         /// <summary>
-        /// The buttons' places in WobbleMenu.buttonNames. The menu toggle, last, is indexed by
-        /// number.
+        /// The buttons' places in WobbleMenu.buttonNames. The menu toggle, last, is
+        /// WobbleMenu.MenuButton.
         /// </summary>
         public const int CloseApp = 0;
         public const int LoadImage = 1;

@@ -463,13 +463,13 @@ namespace Wobble.Mobile
             }
             // Targets can only be loaded, added or removed while the effect is off. Adding needs
             // an image, removing needs at least one target, and starting the effect needs both.
-            this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Enabled = !this.wobblingStarted;
-            this.menu.Buttons[(int)WobbleMenuButtons.AddWobblie].Enabled = (!this.wobblingStarted) && (!String.IsNullOrEmpty(this.imageFileName));
-            this.menu.Buttons[(int)WobbleMenuButtons.RemoveTarget].Enabled = (!this.wobblingStarted) && (!String.IsNullOrEmpty(this.imageFileName)) && (this.wobblies != null) && (this.wobblies.Count > 0);
-            this.menu.Buttons[(int)WobbleMenuButtons.RemoveTarget].Pressed = (this.menu.Buttons[(int)WobbleMenuButtons.RemoveTarget].Enabled) && (this.deletingTarget);
-            this.menu.Buttons[(int)WobbleMenuButtons.ToggleWobbling].Enabled = !String.IsNullOrEmpty(this.imageFileName) && (this.wobblies != null) && (this.wobblies.Count > 0);
-            this.menu.Buttons[(int)WobbleMenuButtons.ToggleWobbling].Pressed = (this.menu.Buttons[(int)WobbleMenuButtons.ToggleWobbling].Enabled) && (this.wobblingStarted);
-            this.menu.Buttons[8].Pressed = true;
+            this.menu.Buttons[WobbleMenuButtons.LoadImage].Enabled = !this.wobblingStarted;
+            this.menu.Buttons[WobbleMenuButtons.AddWobblie].Enabled = (!this.wobblingStarted) && (!String.IsNullOrEmpty(this.imageFileName));
+            this.menu.Buttons[WobbleMenuButtons.RemoveTarget].Enabled = (!this.wobblingStarted) && (!String.IsNullOrEmpty(this.imageFileName)) && (this.wobblies != null) && (this.wobblies.Count > 0);
+            this.menu.Buttons[WobbleMenuButtons.RemoveTarget].Pressed = (this.menu.Buttons[WobbleMenuButtons.RemoveTarget].Enabled) && (this.deletingTarget);
+            this.menu.Buttons[WobbleMenuButtons.ToggleWobbling].Enabled = !String.IsNullOrEmpty(this.imageFileName) && (this.wobblies != null) && (this.wobblies.Count > 0);
+            this.menu.Buttons[WobbleMenuButtons.ToggleWobbling].Pressed = (this.menu.Buttons[WobbleMenuButtons.ToggleWobbling].Enabled) && (this.wobblingStarted);
+            this.menu.MenuButton.Pressed = true;
             this.menu.RefreshMenu();
         }
 
@@ -531,47 +531,47 @@ namespace Wobble.Mobile
                     // While the menu is open, any tap in its column counts as handled unless it
                     // falls in no button row.
                     result = true;
-                    if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.CloseApp].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.CloseApp].Bottom))
+                    if ((mY > this.menu.Buttons[WobbleMenuButtons.CloseApp].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.CloseApp].Bottom))
                     {
                         MenuActionCloseApp();
                     }
-                    else if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.LoadImage].Bottom))
+                    else if ((mY > this.menu.Buttons[WobbleMenuButtons.LoadImage].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.LoadImage].Bottom))
                     {
                         MenuActionLoadImage();
                     }
                     else
                     {
-                        if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.AddWobblie].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.AddWobblie].Bottom))
+                        if ((mY > this.menu.Buttons[WobbleMenuButtons.AddWobblie].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.AddWobblie].Bottom))
                         {
                             MenuActionAddWobblie();
                         }
                         else
                         {
-                            if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.RemoveTarget].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.RemoveTarget].Bottom))
+                            if ((mY > this.menu.Buttons[WobbleMenuButtons.RemoveTarget].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.RemoveTarget].Bottom))
                             {
                                 MenuActionToggleRemoveWobblie();
                             }
                             else
                             {
-                                if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.ToggleWobbling].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.ToggleWobbling].Bottom))
+                                if ((mY > this.menu.Buttons[WobbleMenuButtons.ToggleWobbling].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.ToggleWobbling].Bottom))
                                 {
                                     MenuActionToggleWobbling();
                                 }
                                 else
                                 {
-                                    if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.OpenFavorites].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.OpenFavorites].Bottom))
+                                    if ((mY > this.menu.Buttons[WobbleMenuButtons.OpenFavorites].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.OpenFavorites].Bottom))
                                     {
                                         MenuActionOpenFavorites();
                                     }
                                     else
                                     {
-                                        if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.ConfigSettings].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.ConfigSettings].Bottom))
+                                        if ((mY > this.menu.Buttons[WobbleMenuButtons.ConfigSettings].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.ConfigSettings].Bottom))
                                         {
                                             MenuActionShowSettings();
                                         }
                                         else
                                         {
-                                            if ((mY > this.menu.Buttons[(int)WobbleMenuButtons.ConfigDeveloperInfo].Y) && (mY < this.menu.Buttons[(int)WobbleMenuButtons.ConfigDeveloperInfo].Bottom))
+                                            if ((mY > this.menu.Buttons[WobbleMenuButtons.ConfigDeveloperInfo].Y) && (mY < this.menu.Buttons[WobbleMenuButtons.ConfigDeveloperInfo].Bottom))
                                             {
                                                 MenuActionShowInfo();
                                             }
