@@ -327,8 +327,7 @@ namespace Wobble.Mobile
             // that time to restart the countdown.
             if (this.menuVisible)
             {
-                TimeSpan ts = new TimeSpan();
-                ts = DateTime.Now.Subtract(this.menuShowTime);
+                TimeSpan ts = DateTime.Now.Subtract(this.menuShowTime);
                 if (ts.Seconds >= 5)
                 {
                     this.menuVisible = false;
@@ -794,12 +793,10 @@ namespace Wobble.Mobile
                     }
                     if (pX > 0 && pY > 0)
                     {
-                        int x = 2*pX;
-                        int y = 2 * pY;
                         this.activeTarget.X = this.activeTarget.cX - pX;
                         this.activeTarget.Y = this.activeTarget.cY - pY;
-                        this.activeTarget.Width = x;
-                        this.activeTarget.Height = y;
+                        this.activeTarget.Width = 2 * pX;
+                        this.activeTarget.Height = 2 * pY;
                         int hs = (int)this.activeTarget.Width / 100;
                         int vs = (int)this.activeTarget.Height / 100;
                         // Stiffness grows with the number of targets and with the resized target's
