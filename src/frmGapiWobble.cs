@@ -1106,8 +1106,8 @@ namespace Wobble.Mobile
                 }
                 double dX = newX - currentWobblie.X0;
                 currentWobblieImage.X = Math.Abs(dX) > this.maxHStretch ? currentWobblie.X0 + Math.Sign(dX) * this.maxHStretch : newX;
-                dX = newY - currentWobblie.Y0;
-                currentWobblieImage.Y = Math.Abs(dX) > this.maxVStretch ? currentWobblie.Y0 + Math.Sign(dX) * this.maxVStretch : newY;
+                double dY = newY - currentWobblie.Y0;
+                currentWobblieImage.Y = Math.Abs(dY) > this.maxVStretch ? currentWobblie.Y0 + Math.Sign(dY) * this.maxVStretch : newY;
             }
         }
 
