@@ -110,12 +110,9 @@ namespace Wobble.Mobile
                 bgBrush.Dispose();
                                              
                 // Calculate height of Credits Bitmap
-                SizeF cSize = new SizeF(this.Width, 0);
                 int calcHeight = 0;
 
                 Font measureFnt = new Font(System.Drawing.FontFamily.GenericSansSerif, 10, FontStyle.Bold);
-                cSize = g.MeasureString("Supported by:", measureFnt);
-
                 SizeF sc = g.MeasureString("Supported by:", measureFnt);
                 measureFnt.Dispose();
 
