@@ -147,7 +147,7 @@ namespace Wobble.Mobile
                 int top;
                 int spacing;
                 SizeF s;
-                int Left;
+                int left;
                 
                 // .. y-position for header               
                 top = 10;
@@ -160,9 +160,9 @@ namespace Wobble.Mobile
                 txtBrush = new SolidBrush(Color.SkyBlue);
                 
                 s = cG.MeasureString("Supported by:", fnt);
-                Left = (int)((this.Width - s.Width) / 2);
+                left = (int)((this.Width - s.Width) / 2);
                 
-                cG.DrawString("Supported by:", fnt, txtBrush, Left, top);
+                cG.DrawString("Supported by:", fnt, txtBrush, left, top);
                 
                 // < draw Supporters
                 fnt.Dispose();
@@ -189,10 +189,10 @@ namespace Wobble.Mobile
                 for (int i = 0; i < supporters.Length; i++)
                 {                                        
                     s = cG.MeasureString(supporters[i], fnt);
-                    Left = (int)((this.Width - s.Width) / 2);
+                    left = (int)((this.Width - s.Width) / 2);
 
                     cG.DrawString(supporters[i], fnt, txtBrush,
-                          Left, (top + (spacing * i)));
+                          left, (top + (spacing * i)));
                 }                
 
                 // draw Credits
@@ -215,9 +215,9 @@ namespace Wobble.Mobile
                     (int)(this.Width * 0.025);
 
                 s = cG.MeasureString("Credits:", fnt);
-                Left = (int)((this.Width - s.Width) / 2);
+                left = (int)((this.Width - s.Width) / 2);
 
-                cG.DrawString("Credits:", fnt, txtBrush, Left, top);
+                cG.DrawString("Credits:", fnt, txtBrush, left, top);
 
                 // < draw Credits
                 fnt.Dispose();
@@ -243,10 +243,10 @@ namespace Wobble.Mobile
                 for(int i=0;i<credits.Length;i++)
                 {                    
                     s = cG.MeasureString(credits[i], fnt);
-                    Left = (int)((this.Width - s.Width) / 2);
+                    left = (int)((this.Width - s.Width) / 2);
 
                     cG.DrawString(credits[i], fnt, txtBrush,
-                        Left, (top + (spacing * i)));
+                        left, (top + (spacing * i)));
                 }                                
                 fnt.Dispose();
                 txtBrush.Dispose();
