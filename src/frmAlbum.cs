@@ -313,9 +313,9 @@ namespace Wobble.Mobile {
 
             // Screen y plus the scroll offset gives the album y. With imgSize 70, album y 160 and
             // x 100, that is row 2, column 1, index 7.
-            int index = this.top + y;
+            int albumY = this.top + y;
             
-            int rowNum = index / (this.imgSize + 7);
+            int rowNum = albumY / (this.imgSize + 7);
             int colNum = x / (this.imgSize + 7);
 
             int selIndex = (rowNum * 3) + colNum;
