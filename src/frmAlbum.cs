@@ -367,9 +367,9 @@ namespace Wobble.Mobile {
         private void DrawScroller() {
             // Maps the album height onto a track of Height − 2 px. With Height 294 and album 584,
             // p is 0.5, the thumb is 146 px, and at topTmp 292 it starts at y 147.
-            double p = (double)(this.Height - 2) / (double)this.bmpAlbum.Height;
-            double y = p * (double)this.topTmp + 1.0;
-            double height = p * (double)(this.Height - 2);
+            double p = (double)(this.Height - 2) / this.bmpAlbum.Height;
+            double y = p * this.topTmp + 1.0;
+            double height = p * (this.Height - 2);
 
             this.Display.BackBuffer.FillRect(new Rectangle(this.Width - 7, (int)y, 6, (int)height), Color.Gray);
         }
