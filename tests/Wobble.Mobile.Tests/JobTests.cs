@@ -102,7 +102,7 @@ namespace Wobble.Mobile.Tests
         {
             using (Phone phone = new Phone())
             {
-                phone.Menu(WobbleMenuButtons.AddWobblie);
+                phone.TapMenu(WobbleMenuButtons.AddWobblie);
                 Assert.Null(phone.Wobblies);
 
                 phone.AddTargetOn(Color.Red);
@@ -114,7 +114,7 @@ namespace Wobble.Mobile.Tests
                 phone.Press(140, 180);
                 phone.Drag(190, 230);
                 phone.Release(190, 230);
-                phone.Menu(WobbleMenuButtons.AddWobblie);
+                phone.TapMenu(WobbleMenuButtons.AddWobblie);
                 Assert.Same(first, phone.Wobblies[1].Target);
                 Assert.Equal(new double[] { 140, 140 }, new[] { phone.Wobblies[0].Target.Width, phone.Wobblies[0].Target.Height });
             }
@@ -148,10 +148,10 @@ namespace Wobble.Mobile.Tests
             using (Phone phone = new Phone())
             {
                 phone.AddTargetOn(Color.Red);
-                phone.Menu(WobbleMenuButtons.AddWobblie);
+                phone.TapMenu(WobbleMenuButtons.AddWobblie);
                 Wobblie oldest = phone.Wobblies[1];
 
-                phone.Menu(WobbleMenuButtons.RemoveTarget);
+                phone.TapMenu(WobbleMenuButtons.RemoveTarget);
                 phone.Tick();
                 Assert.True(phone.Button(WobbleMenuButtons.RemoveTarget).Pressed);
 
@@ -171,7 +171,7 @@ namespace Wobble.Mobile.Tests
             using (Phone phone = new Phone())
             {
                 phone.AddTargetOn(Color.Red);
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
+                phone.TapMenu(WobbleMenuButtons.ToggleWobbling);
 
                 Assert.True(phone.Get<bool>("wobblingStarted"));
                 Assert.False(phone.Get<bool>("menuVisible"));
@@ -180,7 +180,7 @@ namespace Wobble.Mobile.Tests
                 // The slices are cut from the background, so the target's tint is gone.
                 Assert.Equal(Color.Red.ToArgb(), phone.Screen(120, 160).ToArgb());
 
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
+                phone.TapMenu(WobbleMenuButtons.ToggleWobbling);
                 phone.Tick();
                 Assert.False(phone.Get<bool>("wobblingStarted"));
                 Assert.Equal(Mix(Color.White, Color.Red, 0xA0).ToArgb(), phone.Screen(120, 160).ToArgb());
@@ -265,7 +265,7 @@ namespace Wobble.Mobile.Tests
                     Reach.Call(info, typeof(Control), "OnClick", EventArgs.Empty);
                     tapped = true;
                     return false;
-                }, delegate { phone.Menu(WobbleMenuButtons.ConfigDeveloperInfo); });
+                }, delegate { phone.TapMenu(WobbleMenuButtons.ConfigDeveloperInfo); });
 
                 Assert.Equal("by SolleNo\nv" + typeof(frmInfo).Assembly.GetName().Version, version);
                 Assert.True(laidOut);

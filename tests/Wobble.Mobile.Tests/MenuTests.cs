@@ -65,15 +65,15 @@ namespace Wobble.Mobile.Tests
                 phone.PickPicture(40, 40);
                 Assert.Equal(new[] { T, F, T, F, T, F, F, F, F, F, F, F, F, F, T, F }, States(phone));
 
-                phone.Menu(WobbleMenuButtons.AddWobblie);
+                phone.TapMenu(WobbleMenuButtons.AddWobblie);
                 Assert.Equal(new[] { T, F, T, F, T, F, T, F, T, F, F, F, F, F, T, F }, States(phone));
 
-                phone.Menu(WobbleMenuButtons.RemoveTarget);
+                phone.TapMenu(WobbleMenuButtons.RemoveTarget);
                 Assert.Equal(new[] { T, F, T, F, T, F, T, T, T, F, F, F, F, F, T, F }, States(phone));
 
-                phone.Menu(WobbleMenuButtons.RemoveTarget);
+                phone.TapMenu(WobbleMenuButtons.RemoveTarget);
                 phone.Tick();
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
+                phone.TapMenu(WobbleMenuButtons.ToggleWobbling);
                 Assert.Equal(new[] { T, F, F, F, F, F, F, F, T, T, F, F, F, F, T, F }, States(phone));
             }
         }

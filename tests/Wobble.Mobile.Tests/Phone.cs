@@ -70,7 +70,7 @@ namespace Wobble.Mobile.Tests
         /// <summary>
         /// Taps a button of the QVGA menu, opening the menu first when it is closed.
         /// </summary>
-        public void Menu(int button)
+        public void TapMenu(int button)
         {
             if (!this.Get<bool>("menuVisible"))
             {
@@ -89,7 +89,7 @@ namespace Wobble.Mobile.Tests
                 Reach.Call(album, typeof(frmAlbum), "OnMouseDown", Reach.Mouse(x, y));
                 Reach.Call(album, typeof(frmAlbum), "OnClick", EventArgs.Empty);
                 return true;
-            }, delegate { this.Menu(WobbleMenuButtons.LoadImage); });
+            }, delegate { this.TapMenu(WobbleMenuButtons.LoadImage); });
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Wobble.Mobile.Tests
         {
             Pictures.Write(640, 480, color);
             this.PickPicture(40, 40);
-            this.Menu(WobbleMenuButtons.AddWobblie);
+            this.TapMenu(WobbleMenuButtons.AddWobblie);
             this.Tick();
         }
 
@@ -109,7 +109,7 @@ namespace Wobble.Mobile.Tests
         public Wobblie WobbleOn(Color color)
         {
             this.AddTargetOn(color);
-            this.Menu(WobbleMenuButtons.ToggleWobbling);
+            this.TapMenu(WobbleMenuButtons.ToggleWobbling);
             return this.Wobblies[0];
         }
 

@@ -67,7 +67,7 @@ namespace Wobble.Mobile.Tests
                 phone.Drag(170, 190);
                 phone.Release(170, 190);
                 phone.Tick();
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
+                phone.TapMenu(WobbleMenuButtons.ToggleWobbling);
 
                 WobbleImage[] slices = phone.Wobblies[0].Slices;
                 Assert.Equal(15, slices.Length);
@@ -86,9 +86,9 @@ namespace Wobble.Mobile.Tests
                 phone.Press(40, 40);
                 phone.Drag(160, 240);
                 phone.Release(160, 240);
-                phone.Menu(WobbleMenuButtons.AddWobblie);
+                phone.TapMenu(WobbleMenuButtons.AddWobblie);
                 phone.Tick();
-                phone.Menu(WobbleMenuButtons.ToggleWobbling);
+                phone.TapMenu(WobbleMenuButtons.ToggleWobbling);
                 Wobblie newest = phone.Wobblies[0];
                 Wobblie oldest = phone.Wobblies[1];
 
